@@ -1,0 +1,6 @@
+public enum Side {
+	Top,
+	Bottom,
+	Right,
+	Left
+}
