@@ -220,10 +220,6 @@ namespace UnityEngine {
 		public static void SetFloat(string key, float value) {
 			values[key] = value;
 		}
-
-		public static void DeleteAll() {
-			values.Clear();
-		}
 	}
 
 	public class AudioClip : Object { }
