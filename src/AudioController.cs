@@ -15,6 +15,7 @@ public static class AudioController {
 
 	private static List<AudioSource> streams;
 	private static List<AudioSource> musics;
+	private static HashSet<AudioSource> paused;
 
 
 	public static void Init() {
@@ -28,6 +29,7 @@ public static class AudioController {
 
 		streams = new List<AudioSource>();
 		musics	= new List<AudioSource>();
+		paused	= new HashSet<AudioSource>();
 	}
 	
 	public static void Release() {
@@ -86,14 +88,19 @@ public static class AudioController {
 
 
 	/// <summary>
-	/// Pausing pauses every source. Resuming calls Play only when the channel is enabled, so
-	/// disabled sources stay silent.
+	/// Pausing pauses every source and marks those that were playing. Resuming calls Play on the
+	/// marked sources only when the channel is enabled, so disabled sources stay silent and
+	/// finished ones are not replayed.
 	/// </summary>
 	private static void PauseSources(List<AudioSource> sources, bool pause, bool enabled) {
 		foreach (AudioSource source in sources) {
-			if (pause) 		source.Pause();
+			if (pause) {
+				if (source.isPlaying)
+					paused.Add(source);
+				source.Pause();
+			}
 			else {
-				if ( enabled )
+				if ( enabled && paused.Remove(source) )
 					source.Play();
 			}
 		}
@@ -145,6 +152,7 @@ public static class AudioController {
 		stream.loop = loop;
 		stream.volume = sounds_volume * ((sounds_enabled) ? 1 : 0);
 		stream.Play();
+		paused.Remove(stream);
 
 		
 		// The source stays registered until StopStream, so later volume and pause changes reach
@@ -154,6 +162,8 @@ public static class AudioController {
 
 	public static void PauseStream(AudioSource stream) {
 		// A paused source remains registered and is resumed by PauseStreams(false).
+		if (stream.isPlaying)
+			paused.Add(stream);
 		stream.Pause();
 	}
 
@@ -188,11 +198,14 @@ public static class AudioController {
 
 		music.loop = loop;
 		music.Play();
+		paused.Remove(music);
 		
 		AddMusic(music);
 	}
 
 	public static void PauseMusic(AudioSource music) {
+		if (music.isPlaying)
+			paused.Add(music);
 		music.Pause();
 	}
 	

@@ -172,6 +172,13 @@ public class GameTests {
 		Assert.True(shot.isPlaying);
 		Assert.Same(clip, shot.clip);
 
+		AudioController.PlayStream(stream);
+		stream.isPlaying = false;	// the clip ends
+		AudioController.Pause(true);
+		AudioController.Pause(false);
+		Assert.False(stream.isPlaying);
+		Assert.True(music.isPlaying);
+
 		AudioController.StopStream(stream);
 		AudioController.StopMusic(music);
 		AudioController.Pause(false);
