@@ -87,6 +87,12 @@ public static class AudioController {
 	}
 
 
+	private static void PauseSource(AudioSource source) {
+		if (source.isPlaying)
+			paused.Add(source);
+		source.Pause();
+	}
+
 	/// <summary>
 	/// Pausing pauses every source and marks those that were playing. Resuming calls Play on the
 	/// marked sources only when the channel is enabled, so disabled sources stay silent and
@@ -94,11 +100,7 @@ public static class AudioController {
 	/// </summary>
 	private static void PauseSources(List<AudioSource> sources, bool pause, bool enabled) {
 		foreach (AudioSource source in sources) {
-			if (pause) {
-				if (source.isPlaying)
-					paused.Add(source);
-				source.Pause();
-			}
+			if (pause) 		PauseSource(source);
 			else {
 				if ( enabled && paused.Remove(source) )
 					source.Play();
@@ -162,9 +164,7 @@ public static class AudioController {
 
 	public static void PauseStream(AudioSource stream) {
 		// A paused source remains registered and is resumed by PauseStreams(false).
-		if (stream.isPlaying)
-			paused.Add(stream);
-		stream.Pause();
+		PauseSource(stream);
 	}
 
 	public static void StopStream(AudioSource stream) {
@@ -204,9 +204,7 @@ public static class AudioController {
 	}
 
 	public static void PauseMusic(AudioSource music) {
-		if (music.isPlaying)
-			paused.Add(music);
-		music.Pause();
+		PauseSource(music);
 	}
 	
 	public static void StopMusic(AudioSource music) {
