@@ -59,14 +59,14 @@ public static class AudioController {
 		// the saved volume.
 		SetSoundsVolume(sounds_volume);
 		
-		PlayerPrefs.SetInt("sounds_enabled", enable ?  (int)1 : (int)0);
+		PlayerPrefs.SetInt("sounds_enabled", enable ? 1 : 0);
 	}
 
 	public static void EnableMusic(bool enable) {
 		music_enabled = enable;
 		SetMusicVolume(music_volume);
 		
-		PlayerPrefs.SetInt("music_enabled", enable ?  (int)1 : (int)0);
+		PlayerPrefs.SetInt("music_enabled", enable ? 1 : 0);
 	}
 	
 	public static void SetSoundsVolume(float volume = 1.0f) {
