@@ -12,9 +12,9 @@ public class InputManager : MonoBehaviour {
 
 	private List<InputBase> focused;
 
-	private UnityEngine.Vector2 touchPosition;
-	private UnityEngine.Vector2 prevTouchPosition;
-	private UnityEngine.Vector2 deltaPosition;
+	private Vector2 touchPosition;
+	private Vector2 prevTouchPosition;
+	private Vector2 deltaPosition;
 
 	private bool lockTouchListener = false;
 
@@ -27,9 +27,9 @@ public class InputManager : MonoBehaviour {
 
 		lockTouchListener = false;
 
-		touchPosition = new UnityEngine.Vector2();
-		prevTouchPosition = new UnityEngine.Vector2();
-		deltaPosition = new UnityEngine.Vector2();
+		touchPosition = new Vector2();
+		prevTouchPosition = new Vector2();
+		deltaPosition = new Vector2();
 	}
 
 	public void Release () {
@@ -159,7 +159,7 @@ public class InputManager : MonoBehaviour {
 			UnityEngine.Touch touch = Input.GetTouch (0);
 
 			CheckTouch(touch.phase, touch.position);
-			touchPosition = (Vector2)Camera.main.ScreenToWorldPoint((Vector3)touch.position);
+			touchPosition = Camera.main.ScreenToWorldPoint(touch.position);
 
 			// A new touch resets the previous position, so its first frame reports zero delta
 			// instead of a jump from the last touch.
