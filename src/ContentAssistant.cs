@@ -14,7 +14,7 @@ public class ContentAssistant : MonoBehaviour {
     public List<ContentAssistantItem> cItems;
 
     private Dictionary<string,GameObject> content = new Dictionary<string, GameObject>();
-    private GameObject zObj;
+    private GameObject spawned;
 
     void Awake() {
         main = this;
@@ -44,24 +44,24 @@ public class ContentAssistant : MonoBehaviour {
     }
 
     public T GetItem<T> (string key, Vector3 position) where T : Component {
-        zObj = GetItem(key);
+        spawned = GetItem(key);
 
-        zObj.transform.position = position;
+        spawned.transform.position = position;
 
-        return zObj.GetComponent<T>();
+        return spawned.GetComponent<T>();
     }
 
     public GameObject GetItem (string key, Vector3 position) {
-        zObj = GetItem(key);
+        spawned = GetItem(key);
 
-        zObj.transform.position = position;
+        spawned.transform.position = position;
 
-        return zObj;
+        return spawned;
     }
 
     public GameObject GetItem (string key, Vector3 position, Quaternion rotation) {
-        zObj = GetItem(key, position);
-        zObj.transform.rotation = rotation;
-        return zObj;
+        spawned = GetItem(key, position);
+        spawned.transform.rotation = rotation;
+        return spawned;
     }
 }
